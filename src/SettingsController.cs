@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class SettingsController : MonoBehaviour
+{
+    public void OpenOSSettings()
+    {
+        // Logged before the platform check, so clicks count on every platform.
+        AnalyticsManager.LogEvent("permissions", "click", "setting", 1L);
+
+        if (!Application.isMobilePlatform)
+        {
+            return;
+        }
+    }
+}

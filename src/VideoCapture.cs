@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class VideoCapture : MonoBehaviour
+{
+    [SerializeField]
+    private iVidCapPro iosVideoCapture;
+
+    public delegate void OnVideoCompleteHanlder();
+    public static event OnVideoCompleteHanlder OnVideoComplete;
+
+    public static string videoFilePath;
+
+    private static VideoCapture instance;
+    private static int framesRecorded;
+
+    private void Awake()
+    {
+        instance = this;
+    }
+
+    public static void StartRecording()
+    {
+        Console.ToggleConsoleWindow(true);
+        Debug.Log("------------- starting to record");
+        AndroidCapture.StartCapturing();
+    }
+
+    public static void StopRecording()
+    {
+        Debug.Log("------------- stopping, saving recording");
+        AndroidCapture.StopCapturing();
+
+        // Raised only after StopCapturing returns, so listeners run once capture has stopped.
+        OnVideoComplete();
+    }
+}
