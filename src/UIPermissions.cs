@@ -1,4 +1,3 @@
-using Kakera;
 using TMPro;
 using UnityEngine;
 
