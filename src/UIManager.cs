@@ -232,6 +232,10 @@ public class UIManager : MonoBehaviour {
 	 * Called when the user has clicked the 'scan' button
 	 * */
   public void GoToHome() {
+	  // After a first play the AR camera is created here, the first time Home is reached.
+	  if(!Director.createdARCam) {
+		  Director.CreateARCamera();
+	  }
 	  GoToPage(Page.Home);
   }
 

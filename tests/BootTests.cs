@@ -55,4 +55,11 @@ public class BootTests
         Assert.Contains("focus mode FOCUS_MODE_CONTINUOUSAUTO", later);
         Assert.Contains("camera on", later);
     }
+
+    [Fact]
+    public void FirstPlayGoingHomeFindsPaintings()
+    {
+        string output = Player.Run(Player.NewData(), Player.GoHome + "see North_Shore\nwait 0.5\n");
+        Assert.Contains("Analytics event: ar / found / north_shore / 0", output);
+    }
 }
