@@ -11,5 +11,7 @@ public class SettingsController : MonoBehaviour
         {
             return;
         }
+        // Opens the app's page of the OS settings.
+        Application.OpenURL("app-settings:");
     }
 }
