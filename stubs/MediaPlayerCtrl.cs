@@ -1,5 +1,5 @@
 // Stand-in for MediaPlayerCtrl, the plug-in that plays a video file onto a mesh. No video is decoded:
-// a loaded file is ready a frame after Load, and a playing one ends after `length` seconds.
+// a loaded file is ready a frame after Load, and a playing one ends after a minute.
 using UnityEngine;
 
 public class MediaPlayerCtrl : MonoBehaviour
@@ -10,8 +10,8 @@ public class MediaPlayerCtrl : MonoBehaviour
     public string m_strFileName;
     public VideoReady OnReady;
     public VideoEnd OnEnd;
-    public float length = 60;
 
+    private const float length = 60;
     private int loadFrame = -1;
     private float playStart = -1;
 
