@@ -62,6 +62,9 @@ public class AndroidCapture : MonoBehaviour
             capturingObject = new AndroidJavaObject(capturePackage, playerActivityContext, Screen.width, Screen.height);
             videoDir = capturingObject.CallStatic<string>(getDirectoryDCIMMethodID);
         }
+        // The clip has the screen's size.
+        videoWidth = Screen.width;
+        videoHeight = Screen.height;
         isRunning = false;
     }
 

@@ -180,6 +180,7 @@ public class UIHome : MonoBehaviour {
 
 		cameraButton.interactable = false;
 
+		DoneRecordingVideo();
 		currentRecordingTimer = 0;
 		videoProgressBar.fillAmount = 0;
 		CancelInvoke("TimerTick");

@@ -31,6 +31,7 @@ public class VideoCapture : MonoBehaviour
         AndroidCapture.StopCapturing();
 
         // Raised only after StopCapturing returns, so listeners run once capture has stopped.
-        OnVideoComplete();
+        if (OnVideoComplete != null)
+            OnVideoComplete();
     }
 }

@@ -10,6 +10,7 @@ namespace UnityEngine
     {
         private static string filePath;
         private static List<string> frames;
+        private static string size;
 
         public Capturing(AndroidJavaObject activity, int width, int height) { }
 
@@ -22,12 +23,13 @@ namespace UnityEngine
         {
             filePath = Path.Combine(getDirectoryDCIM(), name + ".txt");
             frames = new List<string>();
+            size = width + "x" + height;
             return true;
         }
 
         public static void startCapturing()
         {
-            Debug.Log("Capturing: started " + filePath);
+            Debug.Log("Capturing: started " + filePath + " at " + size);
         }
 
         public static void captureFrame(int textureID)

@@ -35,6 +35,7 @@ public class CaptureTests
         Assert.Contains("videoProgressBar fill=0.10", Player.Screen(output, 1));
         Assert.Contains("\n  _Share\n", Player.Screen(output, 2));
         Assert.Equal(1, Player.Count(output, "stopping, saving recording"));
+        Assert.Contains(" at 1080x1920", output);
         string clip = Directory.GetFiles(Path.Combine(data, "DCIM")).Single();
         int frames = File.ReadAllLines(clip).Length;
         Assert.InRange(frames, 149, 151);
@@ -48,6 +49,24 @@ public class CaptureTests
         Assert.Equal(1, Player.Count(output, "stopping, saving recording"));
         Assert.Contains("Analytics screen: _Share", output);
         Assert.InRange(int.Parse(output.Split(" with ")[1].Split(' ')[0]), 44, 46);
+    }
+
+    [Fact]
+    public void LosingThePaintingWhileRecordingEndsTheClip()
+    {
+        string data = Player.NewData();
+        string output = Player.Run(data, Found + "tap UIHome.StartRecording\nwait 3\nsee\nwait 0.1\nscreen\n");
+        Assert.Contains("GUI [Start Recording]", Player.Screen(output, 0));
+        Assert.Contains("\n  _Share\n", Player.Screen(output, 0));
+        Assert.InRange(File.ReadAllLines(Directory.GetFiles(Path.Combine(data, "DCIM")).Single()).Length, 44, 46);
+    }
+
+    [Fact]
+    public void StoppingWithNoRecordingPageAwakeThrowsNothing()
+    {
+        string output = Player.Run(Player.NewData(), "tap VideoCapture.StopRecording\nwait 0.1\n");
+        Assert.Contains("stopping, saving recording", output);
+        Assert.DoesNotContain("Exception", output);
     }
 
     [Fact]
