@@ -16,7 +16,7 @@ public class ARManager : MonoBehaviour {
     public delegate void OnStoppedTrackingHandler();
     public static event OnStoppedTrackingHandler OnStoppedTracking;
 
-    private const string statusFormat = "AR EXPERIENCE ACTIVATING";
+    private const string foundMessage = "AR EXPERIENCE ACTIVATING";
     private const string notFoundMessage = "SEARCHING FOR PAINTINGS...";
     private const string helpMessage = "SORRY, CAN'T FIND A PAINTING" ;
     private const string noCamMessage = "CAMERA PERMISSIONS ARE BLOCKED";
@@ -139,7 +139,7 @@ public class ARManager : MonoBehaviour {
         StopTimer();
         ScaleVideo(lastTrackedTarget);
 
-        statusMessage.text = statusFormat;
+        statusMessage.text = foundMessage;
         UIManager.currentPainting = UICollection.GetPaintingByTrackableName(trackableName);
         
         StartVideo();

@@ -94,9 +94,9 @@ public class AndroidCapture : MonoBehaviour
         }
 
         // A random GUID names each recording so later ones don't overwrite earlier ones.
-        string artworkName = System.Guid.NewGuid().ToString();
+        string recordingName = System.Guid.NewGuid().ToString();
 
-        bool engineInited = capturingObject.CallStatic<bool>(initCapturingMethodID, artworkName,
+        bool engineInited = capturingObject.CallStatic<bool>(initCapturingMethodID, recordingName,
                                                           200, videoWidth, videoHeight, instance.videoFrameRate, instance.videoBitRate);
         // isRunning turns on only if the native init succeeds.
         if (engineInited)

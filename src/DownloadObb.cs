@@ -69,8 +69,8 @@ public class DownloadObb : MonoBehaviour
         }
 
         downloading = true;
-        string URI = string.Format(uriFormat, mainOBBPath);
-        transfer = WWW.LoadFromCacheOrDownload(URI, 0);
+        string uri = string.Format(uriFormat, mainOBBPath);
+        transfer = WWW.LoadFromCacheOrDownload(uri, 0);
 
         yield return transfer;
 

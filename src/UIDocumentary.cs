@@ -21,13 +21,13 @@ public class UIDocumentary : MonoBehaviour {
 	/// </summary>
 	private void Start() {
 		if (Util.IsTablet()) {
-			Vector3 pos = content.localPosition;
-			pos.y += yShift;
-			content.localPosition = pos;
+			Vector3 contentPos = content.localPosition;
+			contentPos.y += yShift;
+			content.localPosition = contentPos;
 
-			Vector3 pos2 = copy.localPosition;
-			pos2.y += yShift;
-			copy.localPosition = pos2;
+			Vector3 copyPos = copy.localPosition;
+			copyPos.y += yShift;
+			copy.localPosition = copyPos;
 		}
 	}
 

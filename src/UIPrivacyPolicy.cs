@@ -6,10 +6,10 @@ public class UIPrivacyPolicy : MonoBehaviour {
 
 	private void Start() {
 		if (Util.IsTablet()) {
-			Vector2 anchor = contentRect.sizeDelta;
+			Vector2 size = contentRect.sizeDelta;
 			// Tablets get a fixed 4300-unit content height, overriding the layout's.
-			anchor.y = 4300;
-			contentRect.sizeDelta = anchor;
+			size.y = 4300;
+			contentRect.sizeDelta = size;
 		}
 	}
 }

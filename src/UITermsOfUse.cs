@@ -8,10 +8,10 @@ public class UITermsOfUse : MonoBehaviour {
 
 	private void Start() {
 		if (Util.IsTablet()) {
-			Vector2 anchor = contentRect.sizeDelta;
+			Vector2 size = contentRect.sizeDelta;
 			// Tablets get a fixed 5400-unit content height, overriding the layout's.
-			anchor.y = 5400;
-			contentRect.sizeDelta = anchor;
+			size.y = 5400;
+			contentRect.sizeDelta = size;
 		}
 	}
 }

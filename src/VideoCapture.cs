@@ -5,8 +5,8 @@ public class VideoCapture : MonoBehaviour
     [SerializeField]
     private iVidCapPro iosVideoCapture;
 
-    public delegate void OnVideoCompleteHanlder();
-    public static event OnVideoCompleteHanlder OnVideoComplete;
+    public delegate void OnVideoCompleteHandler();
+    public static event OnVideoCompleteHandler OnVideoComplete;
 
     public static string videoFilePath;
 
