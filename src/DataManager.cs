@@ -45,8 +45,7 @@ public class DataManager : MonoBehaviour
         string key = string.Format(paintingKey, painting.trackableName);
         
         // Only the key's presence counts, not its stored value.
-        bool viewed = PlayerPrefs.HasKey(key);
-        return viewed;
+        return PlayerPrefs.HasKey(key);
     }
     
     public static int GetUnlockedPaintingsCount()

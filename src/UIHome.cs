@@ -102,8 +102,7 @@ public class UIHome : MonoBehaviour {
 		if(isRecording) {
 			// Progress is a fraction of the limit: 5 s into a 10 s clip gives 0.5. fillAmount
 			// clamps anything past the limit to 1.
-			float elapsedTime = (Time.time - startRecordTime) / maxVideoTime;
-			videoProgressBar.fillAmount = elapsedTime;
+			videoProgressBar.fillAmount = (Time.time - startRecordTime) / maxVideoTime;
 		}
 	}
 
@@ -210,8 +209,7 @@ public class UIHome : MonoBehaviour {
 		// InvokeRepeating from StartRecording calls this once a second. A count of 7 shows
 		// "00:07". Reaching maxVideoTime stops the recording.
 		currentRecordingTimer++;
-		string timerString = currentRecordingTimer.ToString("00");
-		currentRecordingTime.text = "00:"+timerString;
+		currentRecordingTime.text = "00:"+currentRecordingTimer.ToString("00");
 
 		if(currentRecordingTimer >= maxVideoTime) {
 			DoneRecordingVideo();

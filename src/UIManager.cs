@@ -326,11 +326,7 @@ public class UIManager : MonoBehaviour {
 
 
   private string GetCurrentTitle() {
-	  string pageText = currentPage.pageType.ToString();
-
-	  string newText = pageText.Replace('_', ' ');
-	  return newText;
-
+	  return currentPage.pageType.ToString().Replace('_', ' ');
   }
 
   /**

@@ -49,8 +49,7 @@ public class UIPreviewPainting : MonoBehaviour {
 	 * */
 	public void ToggleShowInformation() {
 		bool isHidden = slideAnim.GetBool(slideBoolName);
-		isHidden = !isHidden;
-		slideAnim.SetBool(slideBoolName, isHidden);
+		slideAnim.SetBool(slideBoolName, !isHidden);
 
 		// The logged label is the uppercased title lowered again.
 		AnalyticsManager.LogEvent("home", "info", title.text.ToLower(), 1);
